@@ -119,9 +119,8 @@ namespace UsSSClientLibrary {
         public virtual int Subscribe(int ProductId) {
             var s = this.client;
             if (s != null) {
-                var cl = s;
                 string dns = System.Net.Dns.GetHostName();
-                return cl.Subscribe(ProductId, dns);
+                return s.Subscribe(ProductId, dns);
             }
             return 0;
         }
@@ -133,9 +132,8 @@ namespace UsSSClientLibrary {
         public virtual int Unsubscribe(int ProductId) {
             var s = this.client;
             if (s != null) {
-                var cl = s;
                 string dns = System.Net.Dns.GetHostName();
-                return cl.Unsubscribe(ProductId, dns);
+                return s.Unsubscribe(ProductId, dns);
             }
             return 0;
         }
@@ -248,8 +246,7 @@ namespace UsSSClientLibrary {
             var s = this.client;
             if (s != null) {
                 var licenses = s.getLicensesUsage();
-                int n = licenses.Length;
-                licensesHash = new HashSet<string>[n];
+                licensesHash = new HashSet<string>[licenses.Length];
                 for (int i = 0; i < licenses.Length; i++) {
                     licensesHash[i] = new HashSet<string>();
                     var currentLicenses = licenses[i];
