@@ -200,7 +200,7 @@ namespace UsSSClientLibrary {
         }
 
         /// <summary>
-        /// Restituisce il XMLGen per le licenze nel seguente formato:<br/>
+        /// Restituisce l'XML delle licenze nel seguente formato:<br/>
         /// &lt;Licenses&gt;<br/>
         ///     &lt;License id="001" create="1/1/2014" expire_date="1/1/2015"&gt;<br/>
         ///         &lt;Product id = "0"&gt;<br/>
