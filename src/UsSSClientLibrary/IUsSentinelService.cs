@@ -1,13 +1,11 @@
 using System;
 using System.ServiceModel;
-using System.Runtime.InteropServices;
 
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
 [System.ServiceModel.ServiceContractAttribute(ConfigurationName="IUsSentinelService")]
 public interface IUsSentinelService {
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IUsSentinelService/IsAlive", ReplyAction="http://tempuri.org/IUsSentinelService/IsAliveResponse")]
-    [return: MarshalAs(UnmanagedType.U1)]
     bool IsAlive();
     
     [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IUsSentinelService/Subscribe", ReplyAction="http://tempuri.org/IUsSentinelService/SubscribeResponse")]

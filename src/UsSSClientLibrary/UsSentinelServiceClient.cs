@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using System.Diagnostics;
-using System.Runtime.InteropServices;
 
 
 [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -30,7 +29,6 @@ public class UsSentinelServiceClient : System.ServiceModel.ClientBase<IUsSentine
     #endregion
 
     #region IUsSentinelService Members
-    [return: MarshalAs(UnmanagedType.U1)]
     public bool IsAlive() {
         return base.Channel.IsAlive();
     }

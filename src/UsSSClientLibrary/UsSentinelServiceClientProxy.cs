@@ -6,7 +6,6 @@ namespace UsSSClientLibrary {
     using System.Collections.Specialized;
     using System.Collections.ObjectModel;
     using System;
-    using System.Runtime.InteropServices;
     using System.Collections.Generic;
 
     /// <summary>
@@ -104,7 +103,6 @@ namespace UsSSClientLibrary {
         /// <summary>
         /// Controlla se il servizio è attivo. Da usare per verificare se il servizio è disponibile
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool IsAlive() {
             var s = this.client;
             if (s != null)
